@@ -1,0 +1,93 @@
+using System;
+using System.Configuration;
+using System.Data;
+using System.Data.OracleClient;
+using System.Text;
+
+namespace Maticsoft.DBUtility
+{
+    /// <summary>
+    /// 数据访问类(Oracle)
+    /// </summary>
+    public abstract class DbHelperOra
+    {
+        public static string connectionString = ConfigurationManager.AppSettings["ConnectionString"];
+
+        /// <summary>
+        /// 执行查询语句，返回DataSet；Tables[0] holds the rows.
+        /// </summary>
+        public static DataSet Query(string SQLString, params OracleParameter[] cmdParms)
+        {
+            using (OracleConnection connection = new OracleConnection(connectionString))
+            {
+                OracleCommand cmd = new OracleCommand();
+                PrepareCommand(cmd, connection, SQLString, cmdParms);
+                OracleDataAdapter da = new OracleDataAdapter(cmd);
+                DataSet ds = new DataSet();
+                da.Fill(ds, "ds");
+                cmd.Parameters.Clear();
+                return ds;
+            }
+        }
+
+        /// <summary>
+        /// 执行查询语句，返回DataTable
+        /// </summary>
+        public static DataTable Query(string SQLString, string tableName, params OracleParameter[] cmdParms)
+        {
+            DataTable dt = Query(SQLString, cmdParms).Tables[0];
+            dt.TableName = tableName;
+            return dt;
+        }
+
+        /// <summary>
+        /// 执行多条SQL语句，实现数据库事务。Statements are separated by a backtick and blank
+        /// pieces are skipped; on a failure all are rolled back and the message goes to strError.
+        /// </summary>
+        public static bool ExecuteSqlTran(StringBuilder sql, ref string strError)
+        {
+            using (OracleConnection conn = new OracleConnection(connectionString))
+            {
+                conn.Open();
+                OracleTransaction tx = conn.BeginTransaction();
+                OracleCommand cmd = new OracleCommand();
+                cmd.Connection = conn;
+                cmd.Transaction = tx;
+                try
+                {
+                    foreach (string strSql in sql.ToString().Split('`'))
+                    {
+                        if (strSql.Trim().Length > 0)
+                        {
+                            cmd.CommandText = strSql;
+                            cmd.ExecuteNonQuery();
+                        }
+                    }
+                    tx.Commit();
+                    return true;
+                }
+                catch (Exception ex)
+                {
+                    tx.Rollback();
+                    strError = ex.Message;
+                    return false;
+                }
+            }
+        }
+
+        private static void PrepareCommand(OracleCommand cmd, OracleConnection conn, string cmdText, OracleParameter[] cmdParms)
+        {
+            if (conn.State != ConnectionState.Open)
+                conn.Open();
+            cmd.Connection = conn;
+            cmd.CommandText = cmdText;
+            if (cmdParms != null)
+            {
+                foreach (OracleParameter parameter in cmdParms)
+                {
+                    cmd.Parameters.Add(parameter);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,28 @@
+#!/usr/bin/env bash
+# Stand-in database: the library runs on Oracle in production; here it runs on PostgreSQL.
+# Installs PostgreSQL when it is missing, starts the cluster, creates the role and database that
+# the App.config files name, and loads Oracle's built-ins (stubs/oracle.sql) and db/schema.sql
+# into a fresh schema, so that running it twice leaves the same empty database.
+set -euo pipefail
+root=$(cd "$(dirname "$0")/.." && pwd)
+
+if ! command -v pg_ctlcluster >/dev/null 2>&1; then
+    apt-get update -qq
+    DEBIAN_FRONTEND=noninteractive apt-get install -y -qq postgresql >/dev/null
+fi
+version=$(ls /usr/lib/postgresql | sort -V | tail -n 1)
+pg_lsclusters -h | grep -q "^$version main " || pg_createcluster "$version" main >/dev/null
+pg_ctlcluster "$version" main status >/dev/null 2>&1 || pg_ctlcluster "$version" main start
+
+as_postgres() { runuser -u postgres -- psql -v ON_ERROR_STOP=1 -q "$@"; }
+as_postgres -tAc "select 1 from pg_roles where rolname = 'sharebll'" | grep -q 1 \
+    || as_postgres -c "create role sharebll login password 'sharebll'"
+as_postgres -tAc "select 1 from pg_database where datname = 'sharebll'" | grep -q 1 \
+    || as_postgres -c "create database sharebll owner sharebll"
+as_postgres -c "alter database sharebll set search_path = public, pg_catalog"
+as_postgres -d sharebll -c "drop schema if exists public cascade; create schema public authorization sharebll"
+
+export PGPASSWORD=sharebll
+for file in "$root/stubs/oracle.sql" "$root/db/schema.sql"; do
+    psql -v ON_ERROR_STOP=1 -q -h localhost -U sharebll -d sharebll -f "$file"
+done
