@@ -2,7 +2,8 @@
 # Stand-in database: the library runs on Oracle in production; here it runs on PostgreSQL.
 # Installs PostgreSQL when it is missing, starts the cluster, creates the role and database that
 # the App.config files name, and loads Oracle's built-ins (stubs/oracle.sql) and db/schema.sql
-# into a fresh schema, so that running it twice leaves the same empty database.
+# into a fresh schema, so that running it twice leaves the same empty database. Text sorts
+# byte by byte, as under Oracle's default binary sort.
 set -euo pipefail
 root=$(cd "$(dirname "$0")/.." && pwd)
 
@@ -18,7 +19,7 @@ as_postgres() { runuser -u postgres -- psql -v ON_ERROR_STOP=1 -q "$@"; }
 as_postgres -tAc "select 1 from pg_roles where rolname = 'sharebll'" | grep -q 1 \
     || as_postgres -c "create role sharebll login password 'sharebll'"
 as_postgres -tAc "select 1 from pg_database where datname = 'sharebll'" | grep -q 1 \
-    || as_postgres -c "create database sharebll owner sharebll"
+    || as_postgres -c "create database sharebll owner sharebll template template0 encoding 'UTF8' locale 'C'"
 as_postgres -c "alter database sharebll set search_path = public, pg_catalog"
 as_postgres -d sharebll -c "drop schema if exists public cascade; create schema public authorization sharebll"
 
