@@ -9,7 +9,7 @@ namespace Maticsoft.DBUtility
     /// <summary>
     /// 数据访问类(Oracle)
     /// </summary>
-    public abstract class DbHelperOra
+    public static class DbHelperOra
     {
         public static string connectionString = ConfigurationManager.AppSettings["ConnectionString"];
 

@@ -5,6 +5,7 @@
 # into a fresh schema, so that running it twice leaves the same empty database. Text sorts
 # byte by byte, as under Oracle's default binary sort.
 set -euo pipefail
+export PGOPTIONS="--client-min-messages=warning"
 root=$(cd "$(dirname "$0")/.." && pwd)
 
 if ! command -v pg_ctlcluster >/dev/null 2>&1; then
