@@ -20,12 +20,13 @@ namespace Maticsoft.DBUtility
         {
             using (OracleConnection connection = new OracleConnection(connectionString))
             {
+                connection.Open();
                 OracleCommand cmd = new OracleCommand();
-                PrepareCommand(cmd, connection, SQLString, cmdParms);
-                OracleDataAdapter da = new OracleDataAdapter(cmd);
+                cmd.Connection = connection;
+                cmd.CommandText = SQLString;
+                cmd.Parameters.AddRange(cmdParms);
                 DataSet ds = new DataSet();
-                da.Fill(ds, "ds");
-                cmd.Parameters.Clear();
+                new OracleDataAdapter(cmd).Fill(ds, "ds");
                 return ds;
             }
         }
@@ -71,21 +72,6 @@ namespace Maticsoft.DBUtility
                     tx.Rollback();
                     strError = ex.Message;
                     return false;
-                }
-            }
-        }
-
-        private static void PrepareCommand(OracleCommand cmd, OracleConnection conn, string cmdText, OracleParameter[] cmdParms)
-        {
-            if (conn.State != ConnectionState.Open)
-                conn.Open();
-            cmd.Connection = conn;
-            cmd.CommandText = cmdText;
-            if (cmdParms != null)
-            {
-                foreach (OracleParameter parameter in cmdParms)
-                {
-                    cmd.Parameters.Add(parameter);
                 }
             }
         }

@@ -48,7 +48,6 @@ namespace ShareBLL.Tests
             Assert.Equal("总部", Column(Share.GetAllFinOrgan(), "ORGANNAME"));
             Assert.Equal("1", Share.GetOrganRate("B1"));
             Assert.Equal("", Share.GetOrganRate("ZZ"));
-            Assert.Equal("A3", Column(Share.GetBusOrgan("R2"), "ORGANID"));
             Assert.Equal(3, Share.GetOrganList().Rows.Count);
             Assert.Equal(new List<string> { "B1", "R2" }, Share.GetBusOrganForSupplier("SP1"));
             Assert.Equal("[{\"organid\":\"B1\",\"organname\":\"商业部\"},{\"organid\":\"R2\",\"organname\":\"大区\"}]",

@@ -50,11 +50,6 @@ namespace System.Data.OracleClient
             Inner = new NpgsqlConnection(connectionString);
         }
 
-        public ConnectionState State
-        {
-            get { return Inner.State; }
-        }
-
         public void Open()
         {
             Inner.Open();
