@@ -13,17 +13,18 @@ namespace ShareBLL.Tests
         private static readonly string Book = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "book.xlsx");
 
         [Fact]
-        public void ExcelImportReadsTheNamedSheetOrTheFirstUnderItsHeaderNames()
+        public void ExcelImportReadsTheNamedSheetInAnyCaseOrTheFirstByNameUnderItsHeaderNames()
         {
-            DataTable goods = new Common().ExportExcelAll(Book, "Goods");
-            Assert.Equal(1, goods.Rows.Count);
-            Assert.Equal("G1", goods.Rows[0]["GOODSID"].ToString());
-            Assert.Equal("笔记本", goods.Rows[0]["GOODSNAME"].ToString());
+            DataTable orders = new Common().ExportExcelAll(Book, "orders");
+            Assert.Equal(2, orders.Rows.Count);
+            Assert.Equal("SO2", orders.Rows[1]["ORDERID"].ToString());
+            Assert.Equal(5, Convert.ToInt32(orders.Rows[1]["QTY"]));
 
+            // The workbook holds Orders, then Goods; the provider lists its sheets by name.
             DataTable first = new Common().ExportExcelAll(Book);
-            Assert.Equal(2, first.Rows.Count);
-            Assert.Equal("SO2", first.Rows[1]["ORDERID"].ToString());
-            Assert.Equal(5, Convert.ToInt32(first.Rows[1]["QTY"]));
+            Assert.Equal(1, first.Rows.Count);
+            Assert.Equal("G1", first.Rows[0]["GOODSID"].ToString());
+            Assert.Equal("笔记本", first.Rows[0]["GOODSNAME"].ToString());
 
             // A read that fails is swallowed and leaves no table to return.
             Assert.Throws<IndexOutOfRangeException>(() => new Common().ExportExcelAll(Book, "Missing"));

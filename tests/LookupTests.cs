@@ -111,6 +111,8 @@ namespace ShareBLL.Tests
             Assert.Equal("F1,C3,C2,C1", Column(Share.GetOrganClient("B1", "", "-1", 0, 10, "a.clientid", "desc"), "CLIENTID"));
             Assert.Equal(0, ((ArrayList)Share.GetOrganClient("B1", "", "-1", 2, 3, "", "")["data"]).Count);
             Assert.Equal("C3", Column(Share.GetOrganClient("B1", "", "0", 0, 10, "", ""), "CLIENTID"));
+            // Oracle reads an empty state as null, which matches no row.
+            Assert.Null(Share.GetOrganClient("B1", "", "", 0, 10, "", ""));
         }
 
         [Fact]

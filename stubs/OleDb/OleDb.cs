@@ -2,7 +2,10 @@
 // Mono every OleDb call throws NotImplementedException). It holds only the members that
 // Common.ExportExcelAll calls and reads the workbook named by the connection string's Data Source
 // with ExcelDataReader: each worksheet is a table named after the sheet plus "$", and its first
-// row gives the column names, as HDR=YES asks.
+// row gives the column names, as HDR=YES asks. Like the provider, it lists the sheets sorted by
+// name without regard to case, not in workbook order, and finds a sheet whatever the case of its
+// name.
+using System.Collections.Generic;
 using System.Data.Common;
 using System.IO;
 using System.Text.RegularExpressions;
@@ -33,21 +36,25 @@ namespace System.Data.OleDb
         }
 
         /// <summary>
-        /// One row per worksheet, in workbook order; column 2 (TABLE_NAME) holds the sheet name
-        /// plus "$".
+        /// One row per worksheet, sorted by name without regard to case; column 2 (TABLE_NAME)
+        /// holds the sheet name plus "$".
         /// </summary>
         public DataTable GetOleDbSchemaTable(Guid schema, object[] restrictions)
         {
             DataTable table = new DataTable("Tables");
             foreach (string column in new[] { "TABLE_CATALOG", "TABLE_SCHEMA", "TABLE_NAME", "TABLE_TYPE" })
                 table.Columns.Add(column);
+            List<string> sheets = new List<string>();
             using (IExcelDataReader reader = OpenWorkbook(connectionString))
             {
                 do
                 {
-                    table.Rows.Add(null, null, reader.Name + "$", "TABLE");
+                    sheets.Add(reader.Name);
                 } while (reader.NextResult());
             }
+            sheets.Sort(StringComparer.OrdinalIgnoreCase);
+            foreach (string sheet in sheets)
+                table.Rows.Add(null, null, sheet + "$", "TABLE");
             return table;
         }
 
@@ -77,7 +84,7 @@ namespace System.Data.OleDb
             string sheet = Regex.Match(selectCommandText, @"\[(.*)\$\]").Groups[1].Value;
             using (IExcelDataReader reader = OleDbConnection.OpenWorkbook(selectConnectionString))
             {
-                while (reader.Name != sheet)
+                while (!string.Equals(reader.Name, sheet, StringComparison.OrdinalIgnoreCase))
                 {
                     if (!reader.NextResult())
                         throw new InvalidOperationException("'" + sheet + "$' is not a valid name.");

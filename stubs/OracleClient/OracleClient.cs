@@ -2,8 +2,9 @@
 // which cannot be had here. It holds only the members that ShareMethod and DbHelperOra call and
 // hands each statement to PostgreSQL through Npgsql, behaving as Oracle does where the library's
 // code relies on it: result column names come back upper-case, parameters bind by name (with
-// their ':' prefix) and only those that the statement names, and VarChar values are sent with no
-// type of their own so that the server converts them as Oracle does.
+// their ':' prefix) and only those that the statement names, VarChar values are sent with no
+// type of their own so that the server converts them as Oracle does, and an empty string is sent
+// as null, as Oracle reads a zero-length string.
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using Npgsql;
@@ -118,7 +119,8 @@ namespace System.Data.OracleClient
                 // Oracle binds by name and ignores what the statement does not name.
                 if (name.Length == 0 || !Regex.IsMatch(CommandText, ":" + Regex.Escape(name) + @"\b"))
                     continue;
-                command.Parameters.Add(new NpgsqlParameter(name, NpgsqlDbType.Unknown) { Value = parameter.Value ?? DBNull.Value });
+                bool isNull = parameter.Value == null || "".Equals(parameter.Value);
+                command.Parameters.Add(new NpgsqlParameter(name, NpgsqlDbType.Unknown) { Value = isNull ? DBNull.Value : parameter.Value });
             }
             return command;
         }
