@@ -14,7 +14,14 @@ if ! command -v pg_ctlcluster >/dev/null 2>&1; then
 fi
 version=$(ls /usr/lib/postgresql | sort -V | tail -n 1)
 pg_lsclusters -h | grep -q "^$version main " || pg_createcluster "$version" main >/dev/null
-pg_ctlcluster "$version" main status >/dev/null 2>&1 || pg_ctlcluster "$version" main start
+# Whether the server is up is asked of the server itself: a machine restored from an image can
+# hold the pid file of a server that no longer runs, whose number another process now has.
+ready=0; pg_isready -q || ready=$?
+if [ "$ready" = 2 ]; then
+    rm -f "$(pg_lsclusters -h | awk -v v="$version" '$1 == v && $2 == "main" {print $6}')/postmaster.pid"
+    pg_ctlcluster --skip-systemctl-redirect "$version" main start
+fi
+for _ in $(seq 30); do pg_isready -q && break; sleep 1; done
 
 as_postgres() { runuser -u postgres -- psql -v ON_ERROR_STOP=1 -q "$@"; }
 as_postgres -tAc "select 1 from pg_roles where rolname = 'sharebll'" | grep -q 1 \
