@@ -8,11 +8,11 @@ set -euo pipefail
 export PGOPTIONS="--client-min-messages=warning"
 root=$(cd "$(dirname "$0")/.." && pwd)
 
-if ! command -v pg_ctlcluster >/dev/null 2>&1; then
+if ! ls /usr/lib/postgresql/*/bin/postgres >/dev/null 2>&1; then
     apt-get update -qq
     DEBIAN_FRONTEND=noninteractive apt-get install -y -qq postgresql >/dev/null
 fi
-version=$(ls /usr/lib/postgresql | sort -V | tail -n 1)
+version=$(ls /usr/lib/postgresql/*/bin/postgres | cut -d / -f 5 | sort -V | tail -n 1)
 pg_lsclusters -h | grep -q "^$version main " || pg_createcluster "$version" main >/dev/null
 # Whether the server is up is asked of the server itself: a machine restored from an image can
 # hold the pid file of a server that no longer runs, whose number another process now has.
