@@ -118,14 +118,12 @@ namespace ShareBLL
             catch (Exception err)
             {
                 string strErr = err.ToString();
-
+                throw;
             }
             finally
             {
                 conn.Close();
             }
-            // Any read error is swallowed above, so a failed read leaves the DataSet with no
-            // tables and this index throws IndexOutOfRangeException.
             return ds.Tables[0];
         }
 
@@ -157,15 +155,13 @@ namespace ShareBLL
             catch (Exception err)
             {
                 string strErr = err.ToString();
-
+                throw;
             }
             finally
             {
                 conn1.Close();
                 conn.Close();
             }
-            // As in the overload above, a failed read is swallowed and this index throws because
-            // no table was filled.
             return ds.Tables[0];
         }
 

@@ -57,8 +57,15 @@ namespace ShareBLL
             //处理data部分
             if (o != null && (o.GetType() == typeof(string) || o.GetType() == typeof(string)))
             {
-                // A document that is a JSON string holding JSON is parsed a second time.
-                o = JsonConvert.DeserializeObject(o.ToString());
+                // A document that is a JSON string holding JSON is parsed a second time; a string
+                // whose content is not JSON stays the string.
+                try
+                {
+                    o = JsonConvert.DeserializeObject(o.ToString());
+                }
+                catch (JsonReaderException)
+                {
+                }
             }
 
             object ret = ToObject(o);

@@ -37,7 +37,7 @@ namespace ShareBLL
             OracleParameter[] parameters =  {
 					        new OracleParameter(":ORGANID", OracleType.VarChar,20)};
             parameters[0].Value = strOrganId;
-            arrSql.Append(strSql);
+            arrSql.Clear().Append(strSql);
 
             DataSet ds = DbHelperOra.Query(arrSql.ToString(), parameters);
             if (ds.Tables[0].Rows.Count > 0)
@@ -62,7 +62,7 @@ namespace ShareBLL
                         join sys_tb_organ b on a.organid2=b.organid
                         where     a.typeid='11'";
 
-            arrSql.Append(strSql);
+            arrSql.Clear().Append(strSql);
             // Passes a single unnamed, unused parameter; the statement has no placeholders.
             DataSet ds = DbHelperOra.Query(arrSql.ToString(), new OracleParameter());
             if (ds.Tables[0].Rows.Count > 0)
@@ -90,7 +90,7 @@ namespace ShareBLL
             OracleParameter[] parameters =  {
 					        new OracleParameter(":CLIENTID", OracleType.VarChar,20)};
             parameters[0].Value = strClientId;
-            arrSql.Append(strSql);
+            arrSql.Clear().Append(strSql);
 
             DataSet ds = DbHelperOra.Query(arrSql.ToString(), parameters);
             if (ds.Tables[0].Rows.Count > 0)
@@ -116,7 +116,7 @@ namespace ShareBLL
             OracleParameter[] parameters =  {
 					        new OracleParameter(":ORGANID", OracleType.VarChar,20)};
             parameters[0].Value = strOrganId;
-            arrSql.Append(strSql);
+            arrSql.Clear().Append(strSql);
 
             DataSet ds = DbHelperOra.Query(arrSql.ToString(), parameters);
             if (ds.Tables[0].Rows.Count > 0)
@@ -355,7 +355,7 @@ namespace ShareBLL
             OracleParameter[] parameters =  {
 					        new OracleParameter(":ORGANID", OracleType.VarChar,20)};
             parameters[0].Value = strOrganId;
-            arrSql.Append(strSql);
+            arrSql.Clear().Append(strSql);
 
             DataSet ds = DbHelperOra.Query(arrSql.ToString(), parameters);
             if (ds.Tables[0].Rows.Count > 0)
@@ -613,7 +613,7 @@ namespace ShareBLL
                 paramList.Add(CreateParameter(":ORGANID", strOrganId));
             }
             OracleParameter[] parameters = paramList.ToArray();
-            arrSql.Append(strSql);
+            arrSql.Clear().Append(strSql);
 
             DataSet ds = DbHelperOra.Query(arrSql.ToString(), parameters);
             if (ds.Tables[0].Rows.Count > 0)
@@ -650,7 +650,7 @@ namespace ShareBLL
 
             OracleParameter[] parameters =  {
 					        };
-            arrSql.Append(strSql);
+            arrSql.Clear().Append(strSql);
 
             DataSet ds = DbHelperOra.Query(arrSql.ToString(), parameters);
             if (ds.Tables[0].Rows.Count > 0)
@@ -923,7 +923,7 @@ namespace ShareBLL
             strSql = @"select a.clientid,a.clientname from ET_MAR_CLIENTINFO a where 1=1";
             OracleParameter[] parameters =  {
 					        };
-            arrSql.Append(strSql);
+            arrSql.Clear().Append(strSql);
 
             DataSet ds = DbHelperOra.Query(arrSql.ToString(), parameters);
             if (ds.Tables[0].Rows.Count > 0)
@@ -978,7 +978,7 @@ namespace ShareBLL
 
             OracleParameter[] parameters =  {
 					        };
-            arrSql.Append(strSql);
+            arrSql.Clear().Append(strSql);
 
             DataSet ds = DbHelperOra.Query(arrSql.ToString(), parameters);
             if (ds.Tables[0].Rows.Count > 0)
@@ -1002,7 +1002,7 @@ namespace ShareBLL
             OracleParameter[] parameters =  {
 					        new OracleParameter(":PROVINCEID", OracleType.VarChar,20)};
             parameters[0].Value = strProvinceId;
-            arrSql.Append(strSql);
+            arrSql.Clear().Append(strSql);
 
             DataSet ds = DbHelperOra.Query(arrSql.ToString(), parameters);
             if (ds.Tables[0].Rows.Count > 0)
@@ -1026,7 +1026,7 @@ namespace ShareBLL
             OracleParameter[] parameters =  {
 					        new OracleParameter(":CITYID", OracleType.VarChar,20)};
             parameters[0].Value = strCityId;
-            arrSql.Append(strSql);
+            arrSql.Clear().Append(strSql);
 
             DataSet ds = DbHelperOra.Query(arrSql.ToString(), parameters);
             if (ds.Tables[0].Rows.Count > 0)
@@ -1536,7 +1536,7 @@ namespace ShareBLL
             OracleParameter[] parameters =  {
 					        new OracleParameter(":CONTENTID", OracleType.VarChar,20)};
             parameters[0].Value = strBrandId;
-            arrSql.Append(strSql);
+            arrSql.Clear().Append(strSql);
 
             DataSet ds = DbHelperOra.Query(arrSql.ToString(), parameters);
             if (ds.Tables[0].Rows.Count > 0)
@@ -1562,7 +1562,7 @@ namespace ShareBLL
             OracleParameter[] parameters =  {
 					        new OracleParameter(":SUPPLIERID", OracleType.VarChar,20)};
             parameters[0].Value = strYieldId;
-            arrSql.Append(strSql);
+            arrSql.Clear().Append(strSql);
 
             DataSet ds = DbHelperOra.Query(arrSql.ToString(), parameters);
             if (ds.Tables[0].Rows.Count > 0)
@@ -2005,7 +2005,7 @@ namespace ShareBLL
             OracleParameter[] parameters =  {
 					        new OracleParameter(":ORGANID", OracleType.VarChar,20)};
             parameters[0].Value = strOrganId;
-            arrSql.Append(strSql);
+            arrSql.Clear().Append(strSql);
 
             DataSet ds = DbHelperOra.Query(arrSql.ToString(), parameters);
             if (ds.Tables[0].Rows.Count > 0)
@@ -2250,7 +2250,7 @@ namespace ShareBLL
 
             OracleParameter[] parameters =  {
 					        };
-            arrSql.Append(strSql);
+            arrSql.Clear().Append(strSql);
 
             DataSet ds = DbHelperOra.Query(arrSql.ToString(), parameters);
             if (ds.Tables[0].Rows.Count > 0)
@@ -2277,7 +2277,7 @@ namespace ShareBLL
 
             OracleParameter[] parameters =  {
 					        };
-            arrSql.Append(strSql);
+            arrSql.Clear().Append(strSql);
 
             DataSet ds = DbHelperOra.Query(arrSql.ToString(), parameters);
             if (ds.Tables[0].Rows.Count > 0)
@@ -2309,7 +2309,7 @@ namespace ShareBLL
                 paramList.Add(CreateParameter(":MODULENO", strModuleNo));
             }
             OracleParameter[] parameters = paramList.ToArray();
-            arrSql.Append(strSql);
+            arrSql.Clear().Append(strSql);
 
             DataSet ds = DbHelperOra.Query(arrSql.ToString(), parameters);
             if (ds.Tables[0].Rows.Count > 0)
@@ -2421,7 +2421,7 @@ namespace ShareBLL
             OracleParameter[] parameters =  {
 					        new OracleParameter(":ORDERID", OracleType.VarChar,20)};
             parameters[0].Value = strOrderId;
-            arrSql.Append(strSql);
+            arrSql.Clear().Append(strSql);
 
             DataSet ds = DbHelperOra.Query(arrSql.ToString(), parameters);
             if (ds.Tables[0].Rows.Count > 0)

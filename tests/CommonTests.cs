@@ -26,8 +26,8 @@ namespace ShareBLL.Tests
             Assert.Equal("G1", first.Rows[0]["GOODSID"].ToString());
             Assert.Equal("笔记本", first.Rows[0]["GOODSNAME"].ToString());
 
-            // A read that fails is swallowed and leaves no table to return.
-            Assert.Throws<IndexOutOfRangeException>(() => new Common().ExportExcelAll(Book, "Missing"));
+            // A read that fails throws its own error.
+            Assert.Contains("'Missing$'", Assert.Throws<InvalidOperationException>(() => new Common().ExportExcelAll(Book, "Missing")).Message);
         }
 
         [Fact]
@@ -45,6 +45,7 @@ namespace ShareBLL.Tests
             Assert.Null(JsonCommon.Encode(null));
             Assert.Equal("as is", JsonCommon.Encode("as is"));
             Assert.Equal("", JsonCommon.Decode(""));
+            Assert.Equal("plain text", JsonCommon.Decode("\"plain text\""));
 
             Common common = new Common();
             TrafficInfoMdl model = common.GetModel<TrafficInfoMdl>(common.GetJsonStr(new TrafficInfoMdl { ORDERID = "SO1", SENDDATE = "2026-12-14 09:30:00" }));

@@ -53,6 +53,12 @@ namespace ShareBLL.Tests
             Assert.Equal("[{\"organid\":\"B1\",\"organname\":\"商业部\"},{\"organid\":\"R2\",\"organname\":\"大区\"}]",
                 JsonCommon.Encode(Share.GetOrganForStorage()));
             Assert.Null(Share.GetFinOrgan("ZZ"));
+
+            // One instance serves one call after another.
+            ShareMethod share = new ShareMethod();
+            share.GetFinOrgan("B1");
+            Assert.Equal("HQ", Column(share.GetFinOrgan("B1"), "ORGANID"));
+            Assert.Equal("总部", Column(share.GetAllFinOrgan(), "ORGANNAME"));
         }
 
         [Fact]
@@ -65,6 +71,9 @@ namespace ShareBLL.Tests
             Assert.Equal("A3", Column(Share.GetBusOrgan("R2"), "ORGANID"));
             Assert.Equal("A3,S4", Sorted(Column(Share.GetBusOrgan("A3"), "ORGANID")));
             Assert.Equal("S4", Column(Share.GetBusOrgan("S4"), "ORGANID"));
+            ShareMethod share = new ShareMethod();
+            share.GetBusOrgan("S4");
+            Assert.Equal("S4", Column(share.GetBusOrgan("S4"), "ORGANID"));
 
             // The ASP.NET host puts the signed-in user's organ into the session.
             HttpContext.Current = new HttpContext(new HttpRequest("", "http://localhost/", ""), new HttpResponse(new StringWriter()));
@@ -141,6 +150,9 @@ namespace ShareBLL.Tests
             Assert.Equal("4401,4403", Column(Share.GetCityRate("44"), "CITYID"));
             Assert.Equal("天河区", Column(Share.GetCountryRate("4401"), "COUNTRYNAME"));
             Assert.Null(Share.GetCountryRate("4403"));
+            ShareMethod share = new ShareMethod();
+            share.GetProvinceRate();
+            Assert.Equal("4401,4403", Column(share.GetCityRate("44"), "CITYID"));
         }
 
         [Fact]
@@ -246,6 +258,9 @@ namespace ShareBLL.Tests
             Assert.Equal("P1,P2,P4", Sorted(Column(Share.GetSysSonModuleRate(), "PAGENO")));
             Assert.Equal("P1", Column(Share.GetSysPageRate("M1"), "PAGENO"));
             Assert.Equal("P1,P4", Column(Share.GetSysPageRate(""), "PAGENO"));
+            ShareMethod share = new ShareMethod();
+            share.GetSysModuleRate();
+            Assert.Equal("P1", Column(share.GetSysPageRate("M1"), "PAGENO"));
         }
 
         [Fact]
