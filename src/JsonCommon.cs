@@ -27,7 +27,7 @@ namespace ShareBLL
             // An object whose text is "null" is treated like null and gives null instead of JSON.
             if (o == null || o.ToString() == "null")
                 return null;
-            if (o != null && (o.GetType() == typeof(string) || o.GetType() == typeof(string)))
+            if (o != null && o.GetType() == typeof(string))
             {
                 // Strings are returned as they are, without JSON quoting.
                 return o.ToString();
@@ -55,7 +55,7 @@ namespace ShareBLL
             object o = JsonConvert.DeserializeObject(json);
 
             //处理data部分
-            if (o != null && (o.GetType() == typeof(string) || o.GetType() == typeof(string)))
+            if (o != null && o.GetType() == typeof(string))
             {
                 // A document that is a JSON string holding JSON is parsed a second time; a string
                 // whose content is not JSON stays the string.
