@@ -115,11 +115,6 @@ namespace ShareBLL
                 OleDbDataAdapter adapter = new OleDbDataAdapter(strExcel, strConn);
                 adapter.Fill(ds, strSheet);
             }
-            catch (Exception err)
-            {
-                string strErr = err.ToString();
-                throw;
-            }
             finally
             {
                 conn.Close();
@@ -151,11 +146,6 @@ namespace ShareBLL
                 // and conn is the one that was opened to read the schema.
                 OleDbDataAdapter adapter = new OleDbDataAdapter(strExcel, strConn);
                 adapter.Fill(ds, strSheet);
-            }
-            catch (Exception err)
-            {
-                string strErr = err.ToString();
-                throw;
             }
             finally
             {
