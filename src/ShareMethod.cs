@@ -459,7 +459,7 @@ namespace ShareBLL
             }
 
             OracleParameter[] parameters = paramList.ToArray();
-            DataSet ds = DbHelperOra.Query(strSql.ToString(), parameters);
+            DataSet ds = DbHelperOra.Query(strSql, parameters);
             if (ds.Tables[0].Rows.Count > 0)
             {
                 ArrayList list = MinUICommon.ToArrayList(ds.Tables[0]);
@@ -687,7 +687,7 @@ namespace ShareBLL
             // read.
             strSql = " select a.organrateid,b.organratename from sys_tb_organ a inner join sal_tb_organrate b  on a.organrateid=b.organrateid where a.organid=:ORGANID ";
 
-            DataSet ds = DbHelperOra.Query(strSql.ToString(), CreateParameter(":ORGANID", strOrganId));
+            DataSet ds = DbHelperOra.Query(strSql, CreateParameter(":ORGANID", strOrganId));
             if (ds.Tables[0].Rows.Count > 0)
             {
                 return ds.Tables[0].Rows[0]["organrateid"].ToString();
@@ -1060,7 +1060,7 @@ namespace ShareBLL
             {
                 daynum = Convert.ToInt32(dt.Rows[0]["paydays"].ToString());
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
             return daynum;
