@@ -126,11 +126,11 @@ namespace ShareBLL
                 for (int i = 0; i < list.Count; i++)
                 {
                     var ht = (Hashtable)list[i];
-                    var status = Convert.ToString(ht["CLIENTNAME"]);
+                    var clientName = Convert.ToString(ht["CLIENTNAME"]);
                     // Client-name filtering is done in memory: a case-insensitive substring match
                     // on every row returned for the organ. Null or empty returns all rows. A null
                     // CLIENTNAME becomes "" and then matches only an empty filter.
-                    if (string.IsNullOrEmpty(strClientName) || status.ToLower().IndexOf(strClientName.ToLower()) != -1)
+                    if (string.IsNullOrEmpty(strClientName) || clientName.ToLower().IndexOf(strClientName.ToLower()) != -1)
                     {
                         newList.Add(ht);
                     }
@@ -366,8 +366,8 @@ namespace ShareBLL
                 {
                     var ht = (Hashtable)list[i];
                     // Filters on the financial client's name, case-insensitively.
-                    var status = Convert.ToString(ht["FINCLIENTNAME"]);
-                    if (string.IsNullOrEmpty(strClientName) || status.ToLower().IndexOf(strClientName.ToLower()) != -1)
+                    var clientName = Convert.ToString(ht["FINCLIENTNAME"]);
+                    if (string.IsNullOrEmpty(strClientName) || clientName.ToLower().IndexOf(strClientName.ToLower()) != -1)
                     {
                         newList.Add(ht);
                     }
@@ -467,8 +467,8 @@ namespace ShareBLL
                 for (int i = 0; i < list.Count; i++)
                 {
                     var ht = (Hashtable)list[i];
-                    var status = Convert.ToString(ht["CLIENTNAME"]);
-                    if (string.IsNullOrEmpty(strClientName) || status.ToLower().IndexOf(strClientName.ToLower()) != -1)
+                    var clientName = Convert.ToString(ht["CLIENTNAME"]);
+                    if (string.IsNullOrEmpty(strClientName) || clientName.ToLower().IndexOf(strClientName.ToLower()) != -1)
                     {
                         newList.Add(ht);
                     }
@@ -933,8 +933,8 @@ namespace ShareBLL
                 for (int i = 0; i < list.Count; i++)
                 {
                     var ht = (Hashtable)list[i];
-                    var status = Convert.ToString(ht["CLIENTNAME"]);
-                    if (string.IsNullOrEmpty(strClientName) || status.ToLower().IndexOf(strClientName.ToLower()) != -1)
+                    var clientName = Convert.ToString(ht["CLIENTNAME"]);
+                    if (string.IsNullOrEmpty(strClientName) || clientName.ToLower().IndexOf(strClientName.ToLower()) != -1)
                     {
                         newList.Add(ht);
                     }
