@@ -751,8 +751,8 @@ namespace ShareBLL
                     int id = (int)Enum.Parse(t, strValue);
                     // Uses the member's Description attribute text when present, otherwise the
                     // member name.
-                    var content2 = this.GetDescription(t, id);
-                    tableTemp.Rows.Add(id, content2);
+                    var description = this.GetDescription(t, id);
+                    tableTemp.Rows.Add(id, description);
 
                 }
 
